@@ -1,0 +1,37 @@
+using System.Reflection;
+
+namespace SelviVio.Properties
+{
+	[System.CodeDom.Compiler.GeneratedCode ("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
+	[System.Diagnostics.DebuggerNonUserCode]
+	internal class Resources
+	{
+		private static System.Resources.ResourceManager resourceMan;
+
+		private static System.Globalization.CultureInfo resourceCulture;
+
+		internal Resources ()
+		{
+		}
+
+		[System.ComponentModel.EditorBrowsable (System.ComponentModel.EditorBrowsableState.Advanced)]
+		internal static System.Resources.ResourceManager ResourceManager {
+			get {
+				if (object.ReferenceEquals (resourceMan, null)) {
+					resourceMan = new System.Resources.ResourceManager ("SelviVio.Properties.Resources", typeof (Resources).GetTypeInfo ().Assembly);
+				}
+				return resourceMan;
+			}
+		}
+
+		[System.ComponentModel.EditorBrowsable (System.ComponentModel.EditorBrowsableState.Advanced)]
+		internal static System.Globalization.CultureInfo Culture {
+			get {
+				return resourceCulture;
+			}
+			set {
+				resourceCulture = value;
+			}
+		}
+	}
+}

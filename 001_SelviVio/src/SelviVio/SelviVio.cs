@@ -1,0 +1,6 @@
+using SelviVio.model;
+
+namespace SelviVio
+{
+    public delegate void Gonderildi(long gidenid);
+}

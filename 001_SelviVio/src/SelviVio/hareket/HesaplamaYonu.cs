@@ -1,0 +1,8 @@
+namespace SelviVio.hareket
+{
+    public enum hesaplamayonu
+    {
+        hyTL,
+        hyDoviz
+    }
+}

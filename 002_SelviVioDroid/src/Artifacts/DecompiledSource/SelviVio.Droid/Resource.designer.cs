@@ -1,0 +1,18 @@
+#pragma warning disable 1591
+
+namespace SelviVio.Droid {
+	
+	
+	/// <summary>
+	/// Bu sınıf, uygulama kaynaklarına erişim sağlar. Bu sınıfa el ile dokunulmamalıdır.
+	/// </summary>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
+	public partial class Resource {
+		
+		static Resource() {
+			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+		}
+
+	}
+}
+#pragma warning restore 1591
