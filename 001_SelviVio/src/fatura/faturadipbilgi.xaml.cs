@@ -1,15 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Sqlite_SyncNet.Manager;
-using SQLite.Net.Interop;
-using Sqlite_SyncNet;
 using Plugin.SimpleAudioPlayer;
 using Newtonsoft.Json;
 using System.Net.Http;
 using ZXing;
 using ZXing.Mobile;
-using SelviVio.system;
-using SQLite.Net;
 
 namespace SelviVio.fatura
 {

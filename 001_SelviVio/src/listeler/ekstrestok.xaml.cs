@@ -1,4 +1,3 @@
-using SelviVio.sinif;
 using SelviVio.istekmodel;
 using Newtonsoft.Json;
 using System;

@@ -15,7 +15,7 @@ namespace SelviVio.listeler
         readonly postdata p = new postdata();
         long sirano;
         ObservableCollection<faturasatir> liste = null;
-        fatura fatura;
+        model.fatura fatura;
         public faturadetaysayfa(long _sirano)
         {
             sirano = _sirano;
@@ -43,7 +43,7 @@ namespace SelviVio.listeler
             var sonuc = await p.Yap("faturadetay.ashx", istek);
             if (!p.hata)
             {
-                fatura = JsonConvert.DeserializeObject<fatura>(sonuc);
+                fatura = JsonConvert.DeserializeObject<model.fatura>(sonuc);
                 liste = new ObservableCollection<faturasatir>(fatura.satirlar);
 
                 Device.BeginInvokeOnMainThread(() =>

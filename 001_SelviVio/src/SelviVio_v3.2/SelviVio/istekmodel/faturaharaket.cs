@@ -4,7 +4,7 @@ namespace SelviVio.istekmodel
     public class faturaharaket
     {
         public kullanici kullanici { get; set; }
-        public fatura fatura { get; set; }
+        public hareket.fatura fatura { get; set; }
         public string toJson()
         {
             return Newtonsoft.Json.JsonConvert.SerializeObject(this);

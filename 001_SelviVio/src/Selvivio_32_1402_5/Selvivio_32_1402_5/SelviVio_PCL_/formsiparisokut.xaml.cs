@@ -10,6 +10,7 @@ using Xamarin.Forms;
 using System.IO;
 using System.Windows.Input;
 using System.Net.Http;
+using ZXing;
 using ZXing.Mobile;
 using ZXing.Net.Mobile;
 using ZXing.Net.Mobile.Forms;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using SelviVio.hareket;
 using SelviVio.istekmodel;
 using SelviVio.bilgi;
-using SelviVio.myclass;
  
 namespace SelviVio.fatura
 {    
