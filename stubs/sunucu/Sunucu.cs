@@ -163,9 +163,15 @@ namespace sunucu
             return Liste("cariler").FirstOrDefault(c => (int?)c["CARINO"] == (int?)carino);
         }
 
+        // Türkçe büyük harf: i -> İ, ı -> I; aramalar harf büyüklüğüne bakmaz.
+        static string Buyuk(string s)
+        {
+            return (s ?? "").Replace('i', 'İ').Replace('ı', 'I').ToUpperInvariant();
+        }
+
         static bool Icerir(JToken t, string alan, string ara)
         {
-            return ((string)t[alan] ?? "").IndexOf(ara, StringComparison.CurrentCultureIgnoreCase) >= 0;
+            return Buyuk((string)t[alan]).Contains(Buyuk(ara));
         }
 
         JObject CariVer(JToken c)
@@ -186,7 +192,7 @@ namespace sunucu
             var cariler = Liste("cariler");
             if (serbestara)
                 return Json(cariler.Where(c => Icerir(c, "KOD", ara) || Icerir(c, "ADI", ara)).Select(CariVer));
-            var cari = cariler.FirstOrDefault(c => string.Equals((string)c["KOD"], ara, StringComparison.CurrentCultureIgnoreCase));
+            var cari = cariler.FirstOrDefault(c => Buyuk((string)c["KOD"]) == Buyuk(ara));
             return cari == null ? "{\"CARINO\": null}" : Json(CariVer(cari));
         }
 
@@ -254,7 +260,7 @@ namespace sunucu
             var stoklar = Liste("stoklar");
             if (serbestara)
                 return Json(stoklar.Where(s => Icerir(s, "KOD", ara) || Icerir(s, "ADI", ara) || Icerir(s, "BARKOD", ara)).Select(s => StokVer(s, cari, depono)));
-            var stok = stoklar.FirstOrDefault(s => string.Equals((string)s["BARKOD"], ara, StringComparison.CurrentCultureIgnoreCase));
+            var stok = stoklar.FirstOrDefault(s => Buyuk((string)s["BARKOD"]) == Buyuk(ara));
             return stok == null ? "{\"STOKNO\": null}" : Json(StokVer(stok, cari, depono));
         }
 

@@ -31,6 +31,7 @@ namespace SelviVio.stokekle
             lbladi.Text = "Adı: " + stok.ADI;
             lblbarkod.Text = "Barkod: " + stok.BARKOD;
             lblkalan.Text = "Kalan: " + stok.depokalan;
+            ListFiyatlar.ItemsSource = stok.fiyatlar;
             label3.Text = SelviVio.model.gecis.islemdoviz;
             
             if (SelviVio.model.gecis.islemturu == "Depo Transfer Fişi")

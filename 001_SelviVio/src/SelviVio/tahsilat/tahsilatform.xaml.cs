@@ -254,6 +254,7 @@ namespace SelviVio.tahsilat
             tah.tltutar = tutar;
             tah.kasa = kasalar != null && comkasa.SelectedIndex >= 0 && comkasa.SelectedIndex < kasalar.Count ? kasalar[comkasa.SelectedIndex] : null;
             tah.cins = comcinsi.SelectedItem.ToString().Trim();
+            tah.tarih = dateTimePicker1.Date;
             if (await Kontrol() == false)
                 return;
 

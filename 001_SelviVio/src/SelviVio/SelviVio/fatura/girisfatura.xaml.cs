@@ -358,8 +358,7 @@ namespace SelviVio.fatura
                 var x = gelenmenu.BindingContext as model.harekettablo;
                 var dataitem = x;
                 dataitem.satiraciklama = await DisplayPromptAsync("Açıklama", "Satır Açıklama Giriniz", "Tamam", "Vazgeç", null, 50, Keyboard.Plain, dataitem.satiraciklama);
-                satirlar[int.Parse(x.sira)].satiraciklama = dataitem.satiraciklama;
-                fatura.satirlar[int.Parse(x.sira)].satiraciklama = dataitem.satiraciklama;
+                fatura.satirlar.Find(s => s.sirano.ToString() == x.sira).satiraciklama = dataitem.satiraciklama;
                 x = null;
             }
         }
