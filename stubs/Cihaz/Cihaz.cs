@@ -4,7 +4,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using DiagnosticListener = System.Diagnostics.DiagnosticListener;
+using System.Diagnostics.Tracing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -23,7 +23,7 @@ namespace konsol
     public class Cihaz
     {
         static int istekler;
-        static bool dinleniyor;
+        static Gozcu gozcu;
         readonly TextWriter cikti;
         readonly BlockingCollection<Action> kuyruk = new BlockingCollection<Action>();
         readonly List<string> sesler = new List<string>();
@@ -37,12 +37,8 @@ namespace konsol
             new Thread(Dongu) { IsBackground = true, Name = "ana" }.Start();
             Device.anadongu = Gonder;
             Oynatici.calindi += n => { lock (sesler) sesler.Add("♪ ses çalındı (" + n + " bayt)"); };
-            lock (kuyruk)
-                if (!dinleniyor)
-                {
-                    dinleniyor = true;
-                    DiagnosticListener.AllListeners.Subscribe(new Gozcu());
-                }
+            lock (typeof(Cihaz))
+                gozcu = gozcu ?? new Gozcu();
         }
 
         void Gonder(Action is_)
@@ -70,17 +66,19 @@ namespace konsol
             public override SynchronizationContext CreateCopy() { return this; }
         }
 
-        // Süren HTTP isteklerini sayar: istek sürerken uygulama boşta sayılmaz.
-        class Gozcu : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        // Süren HTTP isteklerini (cevabın gövdesi okunana kadar) sayar: istek sürerken uygulama boşta sayılmaz.
+        class Gozcu : EventListener
         {
-            public void OnNext(DiagnosticListener d) { if (d.Name == "HttpHandlerDiagnosticListener") d.Subscribe(this); }
-            public void OnNext(KeyValuePair<string, object> olay)
+            protected override void OnEventSourceCreated(EventSource kaynak)
             {
-                if (olay.Key == "System.Net.Http.Request") Interlocked.Increment(ref istekler);
-                if (olay.Key == "System.Net.Http.Response") Interlocked.Decrement(ref istekler);
+                if (kaynak.Name == "System.Net.Http") EnableEvents(kaynak, EventLevel.Informational);
             }
-            public void OnCompleted() { }
-            public void OnError(Exception error) { }
+
+            protected override void OnEventWritten(EventWrittenEventArgs olay)
+            {
+                if (olay.EventName == "RequestStart") Interlocked.Increment(ref istekler);
+                if (olay.EventName == "RequestStop") Interlocked.Decrement(ref istekler);
+            }
         }
 
         // Ana döngüde çalıştırır; kullanım hatası mesaj olarak döner, uygulamanın hatası çalışmayı bitirir.

@@ -344,7 +344,7 @@ namespace sunucu
             double net = tutar - indirim, vergi = Math.Round(net * kdv / 100, 2);
             return new JObject
             {
-                ["STOKADI"] = stok["ADI"], ["BARKOD"] = stok["BARKOD"], ["FINISHKOD"] = stok["KOD"], ["MIKTAR"] = miktar, ["KDV"] = kdv,
+                ["STOKADI"] = stok["ADI"], ["BARKOD"] = stok["BARKOD"], ["FINISHKOD"] = stok["KOD"], ["MIKTAR"] = miktar, ["KDV"] = (int)kdv,
                 ["STOKHAR_TLBIRIMFIYATI"] = fiyat, ["STOKHAR_TLTUTAR"] = tutar, ["STOKHAR_TOPLAMINDIRIM"] = indirim, ["tumindirimler"] = indirimler,
                 ["STOKHAR_NETTLBIRIMFIYATI"] = Math.Round(net / miktar, 2), ["STOKHAR_NETTLTUTAR"] = net, ["STOKHAR_TLVERGI"] = vergi, ["kdvlitutar"] = net + vergi
             };
