@@ -27,6 +27,7 @@ namespace konsol
         readonly TextWriter cikti;
         readonly BlockingCollection<Action> kuyruk = new BlockingCollection<Action>();
         readonly List<string> sesler = new List<string>();
+        readonly int taban = Calisanlar();
         int bekleyen;
         Exception hata;
         NavigationPage yigin;
@@ -36,6 +37,7 @@ namespace konsol
             this.cikti = cikti;
             new Thread(Dongu) { IsBackground = true, Name = "ana" }.Start();
             Device.anadongu = Gonder;
+            lock (Uyari.bekleyenler) Uyari.bekleyenler.Clear();
             Oynatici.calindi += n => { lock (sesler) sesler.Add("♪ ses çalındı (" + n + " bayt)"); };
             lock (typeof(Cihaz))
                 gozcu = gozcu ?? new Gozcu();
@@ -96,12 +98,17 @@ namespace konsol
             return sonuc;
         }
 
-        bool Bos()
+        // İş havuzunda çalışan iş parçacıkları; cihazı kuranınki (test koşucusu gibi) taban sayılır.
+        static int Calisanlar()
         {
             ThreadPool.GetMaxThreads(out int enfazla, out _);
             ThreadPool.GetAvailableThreads(out int bosta, out _);
-            return Volatile.Read(ref bekleyen) == 0 && Volatile.Read(ref istekler) == 0 && ThreadPool.PendingWorkItemCount == 0
-                && enfazla - bosta <= (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
+            return enfazla - bosta;
+        }
+
+        bool Bos()
+        {
+            return Volatile.Read(ref bekleyen) == 0 && Volatile.Read(ref istekler) == 0 && ThreadPool.PendingWorkItemCount == 0 && Calisanlar() <= taban;
         }
 
         void BekleBos()
@@ -284,7 +291,7 @@ namespace konsol
                 case Switch s: return s.IsToggled ? "açık" : "kapalı";
                 case CheckBox c: return c.IsChecked ? "[x]" : "[ ]";
                 case ActivityIndicator a: return a.IsRunning ? "çalışıyor" : null;
-                case Image i: return "resim: " + i.Source;
+                case Image i: return (satirda ? "resim: " : "") + i.Source;
                 default: return null;
             }
         }

@@ -113,7 +113,7 @@ namespace SelviVio.stokekle
                 {
                     if (f.kdv=="DAHİL")
                     {
-                        fiyat = Math.Round(f.fiyat / ((stok.KDV / 100) + 1), SelviVio.genelayar.satirbasamak);
+                        fiyat = Math.Round(f.fiyat / ((stok.KDV / 100.0) + 1), SelviVio.genelayar.satirbasamak);
                     }
                     else
                     {
@@ -128,7 +128,7 @@ namespace SelviVio.stokekle
                 {
                     if (f.kdv == "DAHİL")
                     {
-                        fiyat = Math.Round((f.fiyat / ((stok.KDV / 100) + 1)) * SelviVio.model.gecis.usd, SelviVio.genelayar.satirbasamak);
+                        fiyat = Math.Round((f.fiyat / ((stok.KDV / 100.0) + 1)) * SelviVio.model.gecis.usd, SelviVio.genelayar.satirbasamak);
                     }
                     else
                     {
@@ -142,7 +142,7 @@ namespace SelviVio.stokekle
                 {
                     if (f.kdv == "DAHİL")
                     {
-                        fiyat = Math.Round((f.fiyat / ((stok.KDV / 100) + 1)) * SelviVio.model.gecis.eur, SelviVio.genelayar.satirbasamak);
+                        fiyat = Math.Round((f.fiyat / ((stok.KDV / 100.0) + 1)) * SelviVio.model.gecis.eur, SelviVio.genelayar.satirbasamak);
                     }
                     else
                     {
@@ -161,7 +161,7 @@ namespace SelviVio.stokekle
                 {
                     if (f.kdv == "HARİÇ")
                     {
-                        fiyat = Math.Round(f.fiyat * ((stok.KDV / 100) + 1), SelviVio.genelayar.satirbasamak);
+                        fiyat = Math.Round(f.fiyat * ((stok.KDV / 100.0) + 1), SelviVio.genelayar.satirbasamak);
                     }
                     else
                     {
@@ -176,7 +176,7 @@ namespace SelviVio.stokekle
                 {
                     if (f.kdv == "HARİÇ")
                     {
-                        fiyat = Math.Round(f.fiyat * ((stok.KDV / 100) + 1) * SelviVio.model.gecis.usd, SelviVio.genelayar.satirbasamak);
+                        fiyat = Math.Round(f.fiyat * ((stok.KDV / 100.0) + 1) * SelviVio.model.gecis.usd, SelviVio.genelayar.satirbasamak);
                     }
                     else
                     {
@@ -190,7 +190,7 @@ namespace SelviVio.stokekle
                 {
                     if (f.kdv == "HARİÇ")
                     {
-                        fiyat = Math.Round(f.fiyat * ((stok.KDV / 100) + 1) * SelviVio.model.gecis.eur , SelviVio.genelayar.satirbasamak);
+                        fiyat = Math.Round(f.fiyat * ((stok.KDV / 100.0) + 1) * SelviVio.model.gecis.eur , SelviVio.genelayar.satirbasamak);
                     }
                     else
                     {
