@@ -39,8 +39,6 @@ namespace Xamarin.Forms
         object kendi, miras;
         bool kendiVar;
 
-        public Element Parent { get; internal set; }
-
         public object BindingContext
         {
             get { return kendiVar ? kendi : miras; }
@@ -52,7 +50,6 @@ namespace Xamarin.Forms
         internal void Bagla(Element cocuk)
         {
             if (cocuk == null) return;
-            cocuk.Parent = this;
             cocuk.miras = BindingContext;
             if (!cocuk.kendiVar) cocuk.Yay();
         }
@@ -87,7 +84,7 @@ namespace Xamarin.Forms
         }
     }
 
-    public class ElementListesi<T> : ObservableCollection<T> where T : Element
+    class ElementListesi<T> : ObservableCollection<T> where T : Element
     {
         readonly Element sahip;
         internal ElementListesi(Element sahip) { this.sahip = sahip; }
@@ -265,7 +262,7 @@ namespace Xamarin.Forms
 
     public class ItemTappedEventArgs : EventArgs
     {
-        public object Item { get; set; }
+        public object Item { get; }
     }
 
     public class ListView : View

@@ -127,8 +127,6 @@ namespace Xamarin.Forms
 
     public class Application
     {
-        public Application() { Current = this; }
-        public static Application Current { get; private set; }
         public Page MainPage { get; set; }
     }
 
