@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 
 namespace Xamarin.Forms.Xaml
@@ -33,28 +34,34 @@ namespace Xamarin.Forms.Xaml
             "HorizontalTextAlignment", "IsDestructive", "Order", "IconImageSource", "Height", "Format", "TextTransform",
             "MaxLength", "RowDefinitions", "ColumnDefinitions" };
 
-        static readonly Dictionary<Element, Dictionary<string, Element>> adlar = new Dictionary<Element, Dictionary<string, Element>>();
+        // Sayfaların ad kapsamları; sayfa bırakılınca kapsamı da gider.
+        static readonly ConditionalWeakTable<Element, Dictionary<string, Element>> adlar = new ConditionalWeakTable<Element, Dictionary<string, Element>>();
+        // Gömülü XAML'ler, x:Class'larına göre; bir derlemenin hepsi ilk sayfada bir kez okunur.
+        static readonly Dictionary<string, XElement> xamller = new Dictionary<string, XElement>();
+        static readonly HashSet<Assembly> okunanlar = new HashSet<Assembly>();
 
         public static TXaml LoadFromXaml<TXaml>(this TXaml view, Type callingType) where TXaml : Element
         {
-            XElement kok = null;
-            foreach (var kaynak in callingType.Assembly.GetManifestResourceNames().Where(k => k.EndsWith(".xaml")))
+            XElement kok;
+            lock (xamller)
             {
-                using (var akis = callingType.Assembly.GetManifestResourceStream(kaynak))
-                {
-                    var belge = XElement.Load(akis);
-                    if ((string)belge.Attribute(x + "Class") == callingType.FullName) kok = belge;
-                }
+                if (okunanlar.Add(callingType.Assembly))
+                    foreach (var kaynak in callingType.Assembly.GetManifestResourceNames().Where(k => k.EndsWith(".xaml")))
+                        using (var akis = callingType.Assembly.GetManifestResourceStream(kaynak))
+                        {
+                            var belge = XElement.Load(akis);
+                            xamller[(string)belge.Attribute(x + "Class")] = belge;
+                        }
+                if (!xamller.TryGetValue(callingType.FullName, out kok)) throw new XamlParseException("XAML bulunamadı: " + callingType.FullName);
             }
-            if (kok == null) throw new XamlParseException("XAML bulunamadı: " + callingType.FullName);
-            lock (adlar) adlar[view] = new Dictionary<string, Element>();
+            adlar.Add(view, new Dictionary<string, Element>());
             Doldur(view, view, kok, false);
             return view;
         }
 
         internal static Element Bul(Element kok, string ad)
         {
-            lock (adlar) return adlar[kok].TryGetValue(ad, out var e) ? e : null;
+            return adlar.TryGetValue(kok, out var kapsam) && kapsam.TryGetValue(ad, out var e) ? e : null;
         }
 
         static object Olustur(Element kok, XElement e, bool sablon)
@@ -77,7 +84,7 @@ namespace Xamarin.Forms.Xaml
                 if (a.Name == x + "Name")
                 {
                     ((Element)nesne).ad = a.Value;
-                    if (!sablon) lock (adlar) adlar[kok][a.Value] = (Element)nesne;
+                    if (!sablon && adlar.TryGetValue(kok, out var kapsam)) kapsam[a.Value] = (Element)nesne;
                     continue;
                 }
                 if (a.Name.Namespace != XNamespace.None || gorunus.Contains(ad)) continue;

@@ -390,7 +390,8 @@ namespace sunucu
 
         List<JObject> SiparisSatirlari(JToken o)
         {
-            return o["satirlar"].Select(s => DetaySatir(Stok(s["STOKNO"]), (double)s["MIKTAR"], (double)s["FIYAT"], (double)s["MIKTAR"] * (double)s["FIYAT"], 0, (double)Stok(s["STOKNO"])["KDV"], "")).ToList();
+            return o["satirlar"].Select(s => new { s, stok = Stok(s["STOKNO"]) })
+                .Select(x => DetaySatir(x.stok, (double)x.s["MIKTAR"], (double)x.s["FIYAT"], (double)x.s["MIKTAR"] * (double)x.s["FIYAT"], 0, (double)x.stok["KDV"], "")).ToList();
         }
 
         string SiparisListesi(int carino)
@@ -424,10 +425,10 @@ namespace sunucu
         string OkutmaSatir(long idno)
         {
             var o = Siparis(idno);
-            return Json(o["satirlar"].Select(s => new
+            return Json(o["satirlar"].Select(s => new { s, stok = Stok(s["STOKNO"]) }).Select(x => new
             {
-                OKUTULAN = 0, NOSU = s["NOSU"], TARIH = o["TARIH"], TUR = o["TUR"], MIKTAR = s["MIKTAR"], BARKOD = Stok(s["STOKNO"])["BARKOD"], ADI = Stok(s["STOKNO"])["ADI"],
-                BARKODNO = Stok(s["STOKNO"])["BARKODNO"], STOKNO = s["STOKNO"], KALAN = SiparisKalan(s), FATURAEDILEN = s["FATURAEDILEN"], IDNO = o["IDNO"]
+                OKUTULAN = 0, NOSU = x.s["NOSU"], TARIH = o["TARIH"], TUR = o["TUR"], MIKTAR = x.s["MIKTAR"], BARKOD = x.stok["BARKOD"], ADI = x.stok["ADI"],
+                BARKODNO = x.stok["BARKODNO"], STOKNO = x.s["STOKNO"], KALAN = SiparisKalan(x.s), FATURAEDILEN = x.s["FATURAEDILEN"], IDNO = o["IDNO"]
             }));
         }
 
