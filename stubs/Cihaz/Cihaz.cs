@@ -35,8 +35,10 @@ namespace konsol
         public Cihaz(TextWriter cikti = null)
         {
             this.cikti = cikti;
-            new Thread(Dongu) { IsBackground = true, Name = "ana" }.Start();
+            var ana = new Thread(Dongu) { IsBackground = true, Name = "ana" };
+            Device.anaiplik = ana;
             Device.anadongu = Gonder;
+            ana.Start();
             lock (Uyari.bekleyenler) Uyari.bekleyenler.Clear();
             Oynatici.calindi += n => { lock (sesler) sesler.Add("♪ ses çalındı (" + n + " bayt)"); };
             lock (typeof(Cihaz))

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Xamarin.Forms
@@ -22,8 +23,11 @@ namespace Xamarin.Forms
         internal bool istem;
         internal readonly TaskCompletionSource<string> cevap = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
 
+        // Telefondaki gibi, uyarı yalnız ana iş parçacığından gösterilir.
         internal static Task<string> Goster(Uyari u)
         {
+            if (Device.anaiplik != null && Thread.CurrentThread != Device.anaiplik)
+                throw new InvalidOperationException("Uyarı ana iş parçacığı dışından gösterilemez");
             lock (bekleyenler) bekleyenler.Add(u);
             return u.cevap.Task;
         }
@@ -132,8 +136,9 @@ namespace Xamarin.Forms
 
     public static class Device
     {
-        // Cihazın ana döngüsü; kurulmadıysa iş hemen yapılır.
+        // Cihazın ana döngüsü ve iş parçacığı; kurulmadıysa iş hemen yapılır.
         internal static Action<Action> anadongu;
+        internal static Thread anaiplik;
 
         public static void BeginInvokeOnMainThread(Action action)
         {
