@@ -50,9 +50,9 @@ namespace SelviVio.Testler
         }
 
         [Fact]
-        public void Doviz_yonunde_tl_tutarlar_kurdan_cikar()
+        public void Doviz_yonunde_tl_tutarlar_kurdan_cikar_kdv_ve_indirimler_tl_yonundeki_gibi()
         {
-            var s = Satir(2, 0, 0, 10);
+            var s = Satir(2, 0, 20, 10);
             s.hesapyonu = hesaplamayonu.hyDoviz;
             s.dovizbirimfiyat = 10;
             s.kurtl = 30;
@@ -62,6 +62,10 @@ namespace SelviVio.Testler
             Assert.Equal(600, s.tutar);
             Assert.Equal(300, s.birimfiyat);
             Assert.Equal(540, s.nettutar);
+            Assert.Equal(60, s.indirim1tutar, 6);
+            Assert.Equal(2, s.dovizindirimtutar, 6);
+            Assert.Equal(3.6, s.dovizvergitutar, 6);
+            Assert.Equal(108, s.vergitutar, 6);
         }
 
         [Fact]

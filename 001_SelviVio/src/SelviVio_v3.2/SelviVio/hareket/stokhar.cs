@@ -242,15 +242,24 @@ namespace SelviVio.hareket
         private void DovizSatirIskontosuHesapla()
         {
             double iskontoToplam = 0;
+            this.indirim1tutar = this.indirim1 * doviztutar / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim1 * doviztutar / 100);
+            this.indirim2tutar = this.indirim2 * (doviztutar - iskontoToplam) / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim2 * (doviztutar - iskontoToplam) / 100);
+            this.indirim3tutar = this.indirim3 * (doviztutar - iskontoToplam) / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim3 * (doviztutar - iskontoToplam) / 100);
+            this.indirim4tutar = this.indirim4 * (doviztutar - iskontoToplam) / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim4 * (doviztutar - iskontoToplam) / 100);
+            this.indirim5tutar = this.indirim5 * (doviztutar - iskontoToplam) / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim5 * (doviztutar - iskontoToplam) / 100);
+            this.indirim6tutar = this.indirim6 * (doviztutar - iskontoToplam) / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim6 * (doviztutar - iskontoToplam) / 100);
+            this.indirim7tutar = this.indirim7 * (doviztutar - iskontoToplam) / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim7 * (doviztutar - iskontoToplam) / 100);
+            this.indirim8tutar = this.indirim8 * (doviztutar - iskontoToplam) / 100 * kurtl;
             iskontoToplam = iskontoToplam + (this.indirim8 * (doviztutar - iskontoToplam) / 100);
             this.indirimtutar = iskontoToplam * kurtl;
+            this.dovizindirimtutar = Cevir(iskontoToplam, 3);
             this.doviznettutar = Cevir(doviztutar - iskontoToplam, tutarbasamak);
         }
 
@@ -281,7 +290,7 @@ namespace SelviVio.hareket
             nettutar = Cevir(doviznettutar * kurtl, tutarbasamak);
             netbirimfiyat = Cevir(nettutar / miktar, satirbasamak);
 
-            this.dovizvergitutar = Math.Abs(Cevir(doviznettutar - (doviznettutar / (((kdv / 100) + 1))), 3));
+            this.dovizvergitutar = Math.Abs(Cevir(doviznettutar - (doviznettutar * (((kdv / 100) + 1))), 3));
             this.vergitutar = Cevir(this.dovizvergitutar * kurtl, 3);
         }
         /// <summary>
