@@ -10,6 +10,8 @@ namespace SelviVio.Testler
     // cariler, hareket girişi ve tahsilat.
     public class Isler
     {
+        const string kopuk = "! Hata: Connection refused";
+
         static string N(double d)
         {
             return d.ToString("N2");
@@ -57,7 +59,7 @@ namespace SelviVio.Testler
         }
 
         [Fact]
-        public void J2_bos_url_ve_ayrac_reddedilir()
+        public void J2_bos_url_ayrac_ve_sayi_olmayan_alan_reddedilir()
         {
             using (var u = new Uygulama(false))
             {
@@ -65,6 +67,7 @@ namespace SelviVio.Testler
                 Assert.Contains("URL Boş olamaz !", u.K("sec ListViewMenu 5", "yaz txturl", "bas kaydettus"));
                 Assert.Contains("Lütfen 1 Harf Kullanın", u.K("evet", "yaz txturl http://127.0.0.1:9/istek/", "yaz txtbarkodayrac ab", "bas kaydettus"));
                 Assert.Contains("Barkod Ayracı Boş Olamaz", u.K("evet", "yaz txtbarkodayrac", "bas kaydettus"));
+                Assert.Contains("Lütfen Geçerli Bir Sayı Giriniz", u.K("evet", "yaz txtbarkodayrac *", "yaz txtsatirbasamak x", "bas kaydettus"));
                 Assert.Contains("=== Ayarlar ===", u.K("evet"));
                 Assert.Equal(once, File.ReadAllText(Path.Combine(u.klasor, "ayar.json")));
             }
@@ -159,6 +162,7 @@ namespace SelviVio.Testler
                 Assert.Contains("Okutulan: 2", u.K("yaz txtbarkod 2*8690000000101", "gir txtbarkod"));
                 Assert.Contains("Adet Fazla", u.K("yaz txtbarkod 3*8690000000101", "gir txtbarkod"));
                 Assert.Contains("Bu Siparişte Yok", u.K("evet", "yaz txtbarkod 999", "gir txtbarkod"));
+                Assert.Contains("AB*999 /  Bu Siparişte Yok", u.K("evet", "yaz txtbarkod ab*999", "gir txtbarkod"));
                 Assert.Contains("=== Barkod Okut ===", u.K("evet", "yaz txtbarkod 1*", "bas barkodbutton"));
                 e = u.K("okut 8690000000118");
                 Assert.Contains("FREN BALATASI ÖN | Kalan: 4 | Okutulan: 2", e);
@@ -179,6 +183,10 @@ namespace SelviVio.Testler
                 Assert.Contains("ListViewSiparisler: 1 satır", e);
                 Assert.DoesNotContain("SS-1001", e);
                 Assert.Contains("Gönderilecek Bir şey Yok !", u.K("sec ListViewSiparisler 0", "bas btnirsaliye"));
+
+                u.sunucu.Durdur();
+                Assert.Contains(kopuk, u.K("evet", "geri", "sec ListViewSiparisler 0"));
+                Assert.Contains("Bu Siparişte Yok", u.K("evet", "yaz txtbarkod 8690000000118", "gir txtbarkod"));
             }
         }
 
@@ -222,6 +230,47 @@ namespace SelviVio.Testler
         }
 
         [Fact]
+        public void J8_J9_J13_sunucu_koparsa_ya_da_okunamayan_cevap_verirse_sayfalar_hatayi_gosterir()
+        {
+            using (var u = new Uygulama())
+            {
+                u.Giris("ahmet", "1234");
+                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Ekstre");
+                u.sunucu.Durdur();
+                var e = u.K("menu listviewekstre 0 Detay");
+                Assert.Contains(kopuk, e);
+                Assert.DoesNotContain("çalışıyor", e);
+                Assert.Contains(kopuk, u.K("evet", "geri", "geri", "menu ListViewStoklar 0 Siparişler"));
+                Assert.Contains(kopuk, u.K("evet", "geri", "menu ListViewStoklar 0 Ekstre"));
+            }
+            using (var u = new Uygulama())
+            {
+                u.Giris("ahmet", "1234");
+                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Siparişler");
+                u.sunucu.Durdur();
+                Assert.Contains(kopuk, u.K("menu listviewekstre 0 Detay"));
+            }
+            using (var u = new Uygulama())
+            {
+                u.Giris("ahmet", "1234");
+                u.K("sec ListViewMenu 3", "yaz txtcarikod C001", "gir txtcarikod", "bas İleri", "bas tusbarkod", "yaz txtara balata", "gir txtara");
+                u.sunucu.Durdur();
+                Assert.Contains(kopuk, u.K("menu ListViewStoklar 0 Hareketler"));
+                Assert.Contains(kopuk, u.K("evet", "geri", "menu ListViewStoklar 0 Fiyatlar"));
+            }
+            using (var u = new Uygulama())
+            {
+                u.Giris("ahmet", "1234");
+                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Ekstre");
+                u.SunucuBoz();
+                var e = u.K("menu listviewekstre 0 Detay");
+                Assert.Contains("! Hata: Unexpected character", e);
+                Assert.DoesNotContain("çalışıyor", e);
+                Assert.Contains("! Hata: Unexpected character", u.K("evet", "geri", "geri", "menu ListViewStoklar 0 Siparişler"));
+            }
+        }
+
+        [Fact]
         public void J10_yeni_cari_kaydedilir_ve_bulunur()
         {
             using (var u = new Uygulama())
@@ -236,6 +285,13 @@ namespace SelviVio.Testler
                 e = u.K("evet", "yaz txtara yeni", "gir txtara");
                 Assert.Contains("ListViewStoklar: 1 satır", e);
                 Assert.Contains("YENİ MÜŞTERİ | /İZMİR", e);
+
+                u.K("bas +", "yaz adi İKİNCİ MÜŞTERİ");
+                u.sunucu.Durdur();
+                Assert.Contains("Hata Oluştu", u.K("bas kaydettusu", "evet"));
+                e = u.K("evet");
+                Assert.Contains("=== Yeni Cari ===", e);
+                Assert.Contains("adi: \"İKİNCİ MÜŞTERİ\"", e);
             }
         }
 
@@ -250,6 +306,8 @@ namespace SelviVio.Testler
                 Assert.Contains("Picker comislemdovizi: TL | *$* | €", e);
                 Assert.Contains("txtdolar: \"" + 42.3 + "\"", e);
                 Assert.Contains("txteur: \"" + 49.1 + "\"", e);
+                Assert.Contains("Lütfen Geçerli Bir Sayı Giriniz", u.K("yaz txtdolar", "bas İleri"));
+                Assert.Contains("=== Hareket ===", u.K("evet"));
                 Assert.Contains("Aranan Cari Bulunamadı !", u.K("yaz txtcarikod X9", "gir txtcarikod"));
             }
         }
@@ -269,13 +327,16 @@ namespace SelviVio.Testler
         }
 
         [Fact]
-        public void J11_kaydedilmemis_hareket_sunulur_ve_devam_edilir()
+        public void J11_J14_kaydedilemeyen_hareket_sunulur_ve_devam_edilir()
         {
             string klasor;
             using (var u = new Uygulama())
             {
                 u.Giris("ahmet", "1234");
-                u.K("sec ListViewMenu 3", "yaz txtcarikod C001", "gir txtcarikod", "bas İleri", "yaz txtbarkod 2*8690000000101", "gir txtbarkod");
+                u.K("sec ListViewMenu 3", "yaz txtcarikod C001", "gir txtcarikod", "bas İleri", "yaz txtbarkod 2*8690000000101", "gir txtbarkod", "bas btnirsaliye");
+                genelayar.kullanici.kayitlimi = 1;
+                u.sunucu.Durdur();
+                Assert.Contains("Hata Oluştu", u.K("bas tusileri", "evet"));
                 klasor = u.klasor;
             }
             using (var u = new Uygulama(true, klasor))
@@ -286,6 +347,13 @@ namespace SelviVio.Testler
                 Assert.Contains("=== Hareket Girişi ===", e);
                 Assert.Contains("8690000000101 | 2 x " + N(500) + " = " + N(1000), e);
                 Assert.Contains("Satır: 1", e);
+            }
+            using (var u = new Uygulama(true, klasor))
+            {
+                u.Giris("ahmet", "1234");
+                u.sunucu.Durdur();
+                Assert.Contains(kopuk, u.K("sec ListViewMenu 3", "evet"));
+                Assert.Contains("8690000000101 | 2 x " + N(500) + " = " + N(1000), u.K("evet"));
             }
         }
 
@@ -308,9 +376,11 @@ namespace SelviVio.Testler
                 Assert.Contains("alt_tltutar: TL: " + N(2052), e);
 
                 Assert.Contains("stindirim2: \"" + N(67.5) + "\"", u.K("menu ListSatirlar 0 Satır İndirimleri", "yaz sindirim2 5", "gir sindirim2"));
-                Assert.Contains("alt_tltutar: TL: " + N(1971), u.K("geri"));
+                Assert.Contains("Lütfen Geçerli Bir Sayı Giriniz", u.K("yaz sindirim3", "gir sindirim3"));
+                Assert.Contains("alt_tltutar: TL: " + N(1971), u.K("evet", "geri"));
                 Assert.Equal(5, Taslak(u).satirlar[0].indirim2);
-                Assert.Contains("alt_tltutar: TL: " + N(1931.58), u.K("bas Dip İşlemleri", "yaz gindirim1 2", "gir gindirim1", "geri"));
+                Assert.Contains("Lütfen Geçerli Bir Sayı Giriniz", u.K("bas Dip İşlemleri", "yaz gindirim2 x", "gir gindirim2"));
+                Assert.Contains("alt_tltutar: TL: " + N(1931.58), u.K("evet", "yaz gindirim2 0", "yaz gindirim1 2", "gir gindirim1", "geri"));
                 Assert.All(Taslak(u).satirlar, s => Assert.Equal(2, s.indirim5));
                 Assert.Contains("lblgeneltoplam: " + N(1931.58), u.K("bas Toplamlar"));
 
@@ -398,6 +468,8 @@ namespace SelviVio.Testler
                 var e = u.K("evet", "yaz txtcarikod C002", "gir txtcarikod");
                 Assert.Contains("txtcariadi: \"EGE MOTOR TİCARET\"", e);
                 Assert.Contains("Picker comkasa: *MERKEZ KASA* | ŞUBE KASA", e);
+                Assert.Contains("Lütfen Bir Cari Seçiniz !", u.K("yaz txtcarikod X9", "gir txtcarikod", "evet", "bas tuskaydet"));
+                u.K("evet", "yaz txtcarikod C002", "gir txtcarikod");
 
                 Assert.Contains("Picker combankaadi: *AKBANK*", u.K("sec comcinsi Çek"));
                 Assert.Contains("ŞubeNo Boş Olamaz !", u.K("bas tuskaydet"));

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using konsol;
 using Newtonsoft.Json.Linq;
 using SelviVio;
@@ -20,6 +22,7 @@ namespace SelviVio.Testler
         public readonly Cihaz cihaz = new Cihaz();
         public readonly string klasor;
         public readonly Sunucu sunucu;
+        HttpListener bozuk;
         public string ekran;
 
         public Uygulama(bool sunuculu = true, string klasor = null)
@@ -64,9 +67,29 @@ namespace SelviVio.Testler
             return K("bas Giriş", "yaz txtkullanici " + adi, "yaz txtsifre " + sifre, "bas giristus");
         }
 
+        // Sunucuyu durdurur; yerine her isteğe 200 ile JSON olmayan bir sayfa dönen bir dinleyici koyar.
+        public void SunucuBoz()
+        {
+            sunucu.Durdur();
+            bozuk = new HttpListener();
+            bozuk.Prefixes.Add(genelayar.url);
+            bozuk.Start();
+            Task.Run(async () =>
+            {
+                while (bozuk.IsListening)
+                {
+                    var c = await bozuk.GetContextAsync();
+                    var sayfa = Encoding.UTF8.GetBytes("<html>Bakımda</html>");
+                    c.Response.OutputStream.Write(sayfa, 0, sayfa.Length);
+                    c.Response.Close();
+                }
+            });
+        }
+
         public void Dispose()
         {
             sunucu?.Durdur();
+            bozuk?.Close();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace SelviVio.fatura
     public partial class faturagir : ContentPage
     {
         SelviVio.model.cari cari;
-        SelviVio.model.kur kurlar;
+        SelviVio.model.kur kurlar = new model.kur();
         readonly postdata p = new postdata();
         public faturagir()
         {
@@ -238,7 +238,15 @@ namespace SelviVio.fatura
                 var yetkivarmi = await HakVarmi(comistelemturu.SelectedItem.ToString());
                 if (yetkivarmi)
                 {
-                    GecisHazirla(); // giriş için verileri hazırlıyorum
+                    try
+                    {
+                        GecisHazirla(); // giriş için verileri hazırlıyorum
+                    }
+                    catch (FormatException)
+                    {
+                        await DisplayAlert("Hata", "Lütfen Geçerli Bir Sayı Giriniz !", "Tamam");
+                        return;
+                    }
                     girisfatura gir = new girisfatura(null);
                     NavigationPage.SetBackButtonTitle(this, "");
                     gir.onBasarili += Kaydedildi;

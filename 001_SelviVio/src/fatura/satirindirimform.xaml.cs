@@ -50,10 +50,18 @@ namespace SelviVio.fatura
         }
         private void SatirIndirimDegistir()
         {
-            _stokhar.indirim1 = double.Parse(sindirim1.Text);
-            _stokhar.indirim2 = double.Parse(sindirim2.Text);
-            _stokhar.indirim3 = double.Parse(sindirim3.Text);
-            _stokhar.indirim4 = double.Parse(sindirim4.Text);
+            try
+            {
+                _stokhar.indirim1 = double.Parse(sindirim1.Text);
+                _stokhar.indirim2 = double.Parse(sindirim2.Text);
+                _stokhar.indirim3 = double.Parse(sindirim3.Text);
+                _stokhar.indirim4 = double.Parse(sindirim4.Text);
+            }
+            catch (FormatException)
+            {
+                DisplayAlert("Hata", "Lütfen Geçerli Bir Sayı Giriniz !", "Tamam");
+                return;
+            }
             fatura.Hesapla();
             onSatirIndirim(this, EventArgs.Empty);
             SatirIndirimGetir();

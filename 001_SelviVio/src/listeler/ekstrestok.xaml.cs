@@ -25,7 +25,19 @@ namespace SelviVio.listeler
             InitializeComponent();
             NavigationPage.SetBackButtonTitle(this, "Geri");
             Title = s.KOD;
-            Task.Run(async () => await StokBul());
+            Task.Run(async () =>
+            {
+                try
+                {
+                    await StokBul();
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    CalisanGoster(false);
+                    Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", ex.Message, "Tamam"));
+                }
+            });
             
 
         }
@@ -68,7 +80,7 @@ namespace SelviVio.listeler
             }
                     else
                     {
-                        await DisplayAlert("Hata", p.hatamesaj, "Tamam");
+                        Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", p.hatamesaj, "Tamam"));
                     }
 
             this.IsBusy = false;

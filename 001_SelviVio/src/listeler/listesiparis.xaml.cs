@@ -20,7 +20,19 @@ namespace SelviVio.listeler
             Xamarin.Forms.NavigationPage.SetBackButtonTitle(this, "Geri");
             this.Title = c.ADI;
 
-            Task.Run(async () => { await CariBul(); });
+            Task.Run(async () =>
+            {
+                try
+                {
+                    await CariBul();
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    CalisanGoster(false);
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", ex.Message, "Tamam"));
+                }
+            });
         }
         void CalisanGoster(bool goster)
         {
@@ -43,7 +55,7 @@ namespace SelviVio.listeler
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(() => { listviewekstre.ItemsSource = liste; });
             }
             else
-                await DisplayAlert("Hata", p.hatamesaj, "Tamam");
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", p.hatamesaj, "Tamam"));
             IsBusy = false;
             CalisanGoster(false);
         }

@@ -51,16 +51,24 @@ namespace SelviVio
             ayar ayar = new ayar();
             ayar.url = this.txturl.Text;
             ayar.barkodayraci = this.txtbarkodayrac.Text;
-            ayar.tutarbasamak = Convert.ToInt32(this.txttutarbasamak.Text.Trim());
-            ayar.satirbasamak = Convert.ToInt32(this.txtsatirbasamak.Text.Trim());
-            ayar.girisevrakseri = this.txtgirisevrakseri.Text.Trim();
-            ayar.girisevraksira = Convert.ToInt32(this.txtgirisevraksira.Text.Trim());
-            ayar.cikisevrakseri = this.txtcikisevrakseri.Text.Trim();
-            ayar.cikisevraksira = Convert.ToInt32(this.txtcikisevraksira.Text.Trim());
-            ayar.siparisseri = this.txtsiparisevrakseri.Text.Trim();
-            ayar.siparissira = Convert.ToInt32(this.txtsiparisevraksira.Text.Trim());
-            ayar.tahsilatseri = this.txttahsilatseri.Text.Trim();
-            ayar.tahsilatsira = Convert.ToInt32(this.txttahsilatsira.Text.Trim());
+            try
+            {
+                ayar.tutarbasamak = Convert.ToInt32(this.txttutarbasamak.Text.Trim());
+                ayar.satirbasamak = Convert.ToInt32(this.txtsatirbasamak.Text.Trim());
+                ayar.girisevrakseri = this.txtgirisevrakseri.Text.Trim();
+                ayar.girisevraksira = Convert.ToInt32(this.txtgirisevraksira.Text.Trim());
+                ayar.cikisevrakseri = this.txtcikisevrakseri.Text.Trim();
+                ayar.cikisevraksira = Convert.ToInt32(this.txtcikisevraksira.Text.Trim());
+                ayar.siparisseri = this.txtsiparisevrakseri.Text.Trim();
+                ayar.siparissira = Convert.ToInt32(this.txtsiparisevraksira.Text.Trim());
+                ayar.tahsilatseri = this.txttahsilatseri.Text.Trim();
+                ayar.tahsilatsira = Convert.ToInt32(this.txttahsilatsira.Text.Trim());
+            }
+            catch (FormatException)
+            {
+                await this.DisplayAlert("Hata", "Lütfen Geçerli Bir Sayı Giriniz !", "Tamam");
+                return;
+            }
             ayar.kullaniciadi = genelayar.kullaniciadi;
             ayar.kullanicisifre = genelayar.kullanicisifre;
             ayar.stokmiktaruyari = this.stokmiktaruayari.IsChecked;

@@ -67,6 +67,7 @@ namespace SelviVio.tahsilat
                 if (comkasa.Items.Count > 0)
                     comkasa.SelectedIndex = 0;
             }
+            IsBusy = false;
 
         }
 
@@ -90,6 +91,7 @@ namespace SelviVio.tahsilat
                 else
                 {
                     cari = null;
+                    tah.cari = null;
                     txtcariadi.Text = "";
                     await DisplayAlert("Hata", "Aranan Cari Bulunamadı !\nAranan: " + txtcarikod.Text, "Tamam");
                 }

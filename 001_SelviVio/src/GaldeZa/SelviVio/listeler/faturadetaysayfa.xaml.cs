@@ -24,7 +24,16 @@ namespace SelviVio.listeler
             Title = "Fatura Detayı";
             Task.Run(async () =>
             {
-                await Getir();
+                try
+                {
+                    await Getir();
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    CalisanGoster(false);
+                    Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", ex.Message, "Tamam"));
+                }
             });
         }
         void CalisanGoster(bool goster)
@@ -60,7 +69,7 @@ namespace SelviVio.listeler
             }
             else
             {
-                await DisplayAlert("Hata", p.hatamesaj, "Tamam");
+                Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", p.hatamesaj, "Tamam"));
             }
             IsBusy = false;
             CalisanGoster(false);

@@ -357,7 +357,7 @@ namespace SelviVio.fatura
                 MenuItem gelenmenu = sender as MenuItem;
                 var x = gelenmenu.BindingContext as model.harekettablo;
                 var dataitem = x;
-                dataitem.satiraciklama = await DisplayPromptAsync("Açıklama", "Satır Açıklama Giriniz", "Tamam", "Vazgeç", null, 50, Keyboard.Plain, dataitem.satiraciklama);
+                dataitem.satiraciklama = await DisplayPromptAsync("Açıklama", "Satır Açıklama Giriniz", "Tamam", "Vazgeç", null, 50, Keyboard.Plain, dataitem.satiraciklama) ?? dataitem.satiraciklama;
                 fatura.satirlar.Find(s => s.sirano.ToString() == x.sira).satiraciklama = dataitem.satiraciklama;
                 x = null;
             }
@@ -510,13 +510,13 @@ namespace SelviVio.fatura
             scanPage.OnScanResult += (result) =>
             {
                 scanPage.IsScanning = false;
-                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
                 {
                     Navigation.PopAsync();
 
                     var _barkod = result.Text.Trim();
                     txtbarkod.Text = _barkod;
-                    BarkodBul();
+                    await BarkodBul();
 
                 });
             };

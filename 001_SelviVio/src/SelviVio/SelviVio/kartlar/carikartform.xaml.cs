@@ -66,7 +66,7 @@ namespace SelviVio.kartlar
                 {
                     if (satici.Items.Count > 0)
                     {
-                        satici.SelectedIndex = satici.Items.IndexOf(sonuc);
+                        satici.SelectedIndex = Math.Max(0, satici.Items.IndexOf(sonuc.Trim()));
                     }
 
                 }
@@ -89,7 +89,7 @@ namespace SelviVio.kartlar
                     if (sehir.Items.Count > 0)
                     {
                         sehir.SelectedIndex = 0;
-                        sehir.SelectedIndex = sehir.Items.IndexOf("İSTANBUL");
+                        sehir.SelectedIndex = Math.Max(0, sehir.Items.IndexOf("İSTANBUL"));
 
                     }
                 }
@@ -185,10 +185,10 @@ namespace SelviVio.kartlar
             b.cari.adres1 = adres1.Text.Trim();
             b.cari.adres2 = adres2.Text.Trim();
             b.cari.ILCE = ilce.Text.Trim();
-            b.cari.IL = sehir.SelectedItem.ToString();
-            b.cari.OZELKOD = ozelgrup.SelectedItem.ToString();
-            b.cari.anagrup = anagruplar.SelectedItem.ToString();
-            b.cari.SATICIADI = satici.SelectedItem.ToString();
+            b.cari.IL = sehir.SelectedItem?.ToString() ?? string.Empty;
+            b.cari.OZELKOD = ozelgrup.SelectedItem?.ToString() ?? string.Empty;
+            b.cari.anagrup = anagruplar.SelectedItem?.ToString() ?? string.Empty;
+            b.cari.SATICIADI = satici.SelectedItem?.ToString() ?? string.Empty;
             b.cari.TEL1 = telefon1.Text.Trim();
             b.cari.TEL2 = telefon2.Text.Trim();
             b.cari.GSM = gsm.Text.Trim();
@@ -219,7 +219,8 @@ namespace SelviVio.kartlar
 
             }
             gosteractive.IsRunning = false;
-            await Navigation.PopAsync();
+            if (!p.hata && serverdonus == "1")
+                await Navigation.PopAsync();
 
 
         }

@@ -420,7 +420,7 @@ namespace SelviVio.listeler
         {
            
 
-            if (liste.Count > 0) { 
+            if (liste != null && liste.Count > 0) { 
                 if (ListViewStoklar.SelectedItem != null) { 
                     stok secilenstok = ListViewStoklar.SelectedItem as stok;
                     secilenbarkod = secilenstok.BARKOD;
@@ -453,13 +453,13 @@ namespace SelviVio.listeler
                 scanPage.IsScanning = false;
 
                 // Pop the page and show the result
-                Device.BeginInvokeOnMainThread(() =>
+                Device.BeginInvokeOnMainThread(async () =>
                 {
                     Navigation.PopAsync();
 
                     string barkod = result.Text.Trim();
                     txtara.Text = barkod;
-                    BarkodBul();
+                    await BarkodBul();
 
                 });
             };

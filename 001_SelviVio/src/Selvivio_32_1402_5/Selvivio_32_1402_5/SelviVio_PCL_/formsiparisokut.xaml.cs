@@ -18,7 +18,7 @@ using ZXing.Net.Mobile.Forms;
 public partial class formsiparisokut : ContentPage
 {
     private ZXingScannerPage scanPage;
-    private ObservableCollection<SelviVio.model.okutmasatir> satirlar;
+    private ObservableCollection<SelviVio.model.okutmasatir> satirlar = new ObservableCollection<SelviVio.model.okutmasatir>();
     private long alidno;
     public enum uygunluk
     {
@@ -41,8 +41,11 @@ public partial class formsiparisokut : ContentPage
         {
             string sayiStr = al.Substring(0, ayrac);
             string barkodStr = al.Substring(ayrac + 1, al.Length - ayrac - 1);
-            sonuc.adet = Double.Parse(sayiStr);
-            sonuc.barkod = barkodStr;
+            if (Double.TryParse(sayiStr, out double adet))
+            {
+                sonuc.adet = adet;
+                sonuc.barkod = barkodStr;
+            }
         }
         return sonuc;
     }
@@ -338,6 +341,7 @@ public partial class formsiparisokut : ContentPage
                 else
                 {
                     IsBusy = false;
+                    await DisplayAlert("Hata", "Hata Oluştu !\nHata: " + sonuc, "Tamam");
                 }
             }
 

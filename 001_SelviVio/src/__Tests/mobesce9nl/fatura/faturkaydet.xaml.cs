@@ -47,7 +47,7 @@ namespace SelviVio.fatura
                         if (comsaticilar.Items.Count > 0)
                         {
                             comsaticilar.SelectedIndex = 0;
-                            comsaticilar.SelectedIndex = comsaticilar.Items.IndexOf(fat.Baslik.cari.SATICIADI);
+                            comsaticilar.SelectedIndex = Math.Max(0, comsaticilar.Items.IndexOf(fat.Baslik.cari.SATICIADI));
                         }
                     }
                 }
@@ -101,7 +101,7 @@ namespace SelviVio.fatura
                 faturaharaket _faturaharaket = new faturaharaket();
                 _faturaharaket.fatura = fat;
                 string sonuc = _faturaharaket.toJson();
-                DependencyService.Get<IBilgi>().KaydetFatura(sonuc);
+                DependencyService.Get<IBilgi>().KaydetFatura(fat.toJson());
                 string result = await p.Yap("faturakaydet.ashx", sonuc);
                 if (!p.hata)
                 {
@@ -115,7 +115,7 @@ namespace SelviVio.fatura
                     }
                     else
                     {
-                        await DisplayAlert("Hata", "Hata Oluştu !\nHata:" + p.sonuc, "Kapat");
+                        await DisplayAlert("Hata", "Hata Oluştu !\nHata:" + _result, "Kapat");
                     }
                 }
                 else

@@ -68,10 +68,18 @@ namespace SelviVio.fatura
 
         void GenelDipDegistir()
         {
-            fatura.indirim5  = double.Parse(gindirim1.Text);
-            fatura.indirim6  = double.Parse(gindirim2.Text);
-            fatura.indirim7  = double.Parse(gindirim3.Text);
-            fatura.indirim8  = double.Parse(gindirim4.Text);
+            try
+            {
+                fatura.indirim5  = double.Parse(gindirim1.Text);
+                fatura.indirim6  = double.Parse(gindirim2.Text);
+                fatura.indirim7  = double.Parse(gindirim3.Text);
+                fatura.indirim8  = double.Parse(gindirim4.Text);
+            }
+            catch (FormatException)
+            {
+                DisplayAlert("Hata", "Lütfen Geçerli Bir Sayı Giriniz !", "Tamam");
+                return;
+            }
 
             IndirimUygulaDip(); 
             fatura.Hesapla();

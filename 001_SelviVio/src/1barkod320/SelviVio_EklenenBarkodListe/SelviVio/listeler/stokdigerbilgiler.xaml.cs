@@ -25,7 +25,16 @@ namespace SelviVio.listeler
 
             Task.Run(async () =>
             {
-                await StokBul();
+                try
+                {
+                    await StokBul();
+                }
+                catch (Exception ex)
+                {
+                    IsBusy = false;
+                    CalisanGoster(false);
+                    Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", ex.Message, "Tamam"));
+                }
             });
            
 
@@ -63,7 +72,7 @@ namespace SelviVio.listeler
             }
             else
             {
-                await DisplayAlert("Hata", p.hatamesaj, "Tamam");
+                Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", p.hatamesaj, "Tamam"));
             }
             IsBusy = false;
             CalisanGoster(false);

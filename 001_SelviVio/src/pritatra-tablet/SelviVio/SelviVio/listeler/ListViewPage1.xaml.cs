@@ -66,11 +66,11 @@ namespace SelviVio.listeler
                   
 
                 }
-                else { await DisplayAlert("Hata", p.hatamesaj, "Tamam"); }
+                else { Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", p.hatamesaj, "Tamam")); }
             }
             catch (Exception newex)
             {
-
+                Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", newex.Message, "Tamam"));
             }
             finally
             {
