@@ -20,19 +20,7 @@ namespace SelviVio.listeler
             Xamarin.Forms.NavigationPage.SetBackButtonTitle(this, "Geri");
             this.Title = c.ADI;
 
-            Task.Run(async () =>
-            {
-                try
-                {
-                    await CariBul();
-                }
-                catch (Exception ex)
-                {
-                    IsBusy = false;
-                    CalisanGoster(false);
-                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", ex.Message, "Tamam"));
-                }
-            });
+            Util.ArkadaYukle(this, CariBul, CalisanGoster);
         }
         void CalisanGoster(bool goster)
         {

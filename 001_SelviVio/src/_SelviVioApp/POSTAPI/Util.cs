@@ -1,10 +1,28 @@
 using SelviVio.model;
 using System;
+using System.Threading.Tasks;
 
 namespace SelviVio
 {
     public static class Util
     {
+        // Sayfanın verisini arka planda yükler; yüklerken çıkan hata kaybolmaz: gösterge kapanır, hata ana iş parçacığında gösterilir.
+        public static void ArkadaYukle(Xamarin.Forms.Page sayfa, Func<Task> yukle, Action<bool> calisangoster)
+        {
+            Task.Run(async () =>
+            {
+                try
+                {
+                    await yukle();
+                }
+                catch (Exception ex)
+                {
+                    sayfa.IsBusy = false;
+                    calisangoster(false);
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() => sayfa.DisplayAlert("Hata", ex.Message, "Tamam"));
+                }
+            });
+        }
         public static string Formatla(double sayi, int basamak)
         {
             return String.Format("{0:N" + basamak + "}", sayi); //basamak->N2 iki basamak

@@ -22,19 +22,7 @@ namespace SelviVio.listeler
             InitializeComponent();
             NavigationPage.SetBackButtonTitle(this, "Geri");
             Title = "Fatura Detayı";
-            Task.Run(async () =>
-            {
-                try
-                {
-                    await Getir();
-                }
-                catch (Exception ex)
-                {
-                    IsBusy = false;
-                    CalisanGoster(false);
-                    Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", ex.Message, "Tamam"));
-                }
-            });
+            Util.ArkadaYukle(this, Getir, CalisanGoster);
         }
         void CalisanGoster(bool goster)
         {

@@ -23,19 +23,7 @@ namespace SelviVio.listeler
             NavigationPage.SetBackButtonTitle(this, "Geri");
             Title = s.KOD;
 
-            Task.Run(async () =>
-            {
-                try
-                {
-                    await StokBul();
-                }
-                catch (Exception ex)
-                {
-                    IsBusy = false;
-                    CalisanGoster(false);
-                    Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", ex.Message, "Tamam"));
-                }
-            });
+            Util.ArkadaYukle(this, StokBul, CalisanGoster);
            
 
         }
