@@ -158,14 +158,14 @@ namespace SelviVio
             }
             else
             {
-                Device.BeginInvokeOnMainThread(gk);
+                Device.BeginInvokeOnMainThread(YetkiYokGoster);
                 yetki = null;
                 return false;
             }
             
         }
 
-        void gk()
+        void YetkiYokGoster()
         {
             DisplayAlert("Uyarı", "Bu bölüme girme yetkiniz yok", "Tamam");
         }

@@ -29,42 +29,42 @@ namespace SelviVio
         }
         public static int DepoNo(string adi)
         {
-            int ss = 0;
+            int sonuc = 0;
             for (int i = 0; i < genelayar.kullanici.depolar.Count; i++)
             {
                 if (genelayar.kullanici.depolar[i].depokod == adi)
                 {
-                    ss = genelayar.kullanici.depolar[i].depono;
+                    sonuc = genelayar.kullanici.depolar[i].depono;
                     break;
                 }
             }
-            return ss;
+            return sonuc;
         }
         public static int KurNo(string adi)
         {
-            int ss = 1;
+            int sonuc = 1;
             switch (adi)
             {
                 case "TL":
-                    ss = 1;
+                    sonuc = 1;
                     break;
                 case "$":
-                    ss = 2;
+                    sonuc = 2;
                     break;
                 case "€":
-                    ss = 3;
+                    sonuc = 3;
                     break;
                 case "USD":
-                    ss = 2;
+                    sonuc = 2;
                     break;
                 case "EUR":
-                    ss = 3;
+                    sonuc = 3;
                     break;
                 default:
-                    ss = 1;
+                    sonuc = 1;
                     break;
             }
-            return ss;
+            return sonuc;
         }
 
         public static bool SatisMi(string adi)

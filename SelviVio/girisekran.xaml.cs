@@ -52,23 +52,23 @@ namespace SelviVio
                 g.serialkey = genelayar.serialkey;
             }
             string jsongiris = g.toJson();
-            string senddata = "";
+            string gelendata = "";
             gkullanici k = null;
 
             if ((g.adi.ToLower() == "demo") && (g.sifre.ToLower() == "demo"))
             {
                 genelayar.demo = true;
-                senddata = " {\t\"sonuc\": \"1\",  \t\"adi\": \"\",  \t\"sifre\": \"\",  \t\"depokod\": \"MERKEZ\",  \t\"alisfiyati\": 1,  \t\"ok\": 1,  \t\"faturaseri\": \"\",  \t\"irsaliyeseri\": \"\",  \t\"depolar\": [{  \t\t\"depono\": 1,  \t\t\"depokod\": \"MERKEZ\"  \t}  \t],  \t\"depono\": 1,  \t\"eksisatis\": 0,      \"kayitlimi\":1  } ";
+                gelendata = " {\t\"sonuc\": \"1\",  \t\"adi\": \"\",  \t\"sifre\": \"\",  \t\"depokod\": \"MERKEZ\",  \t\"alisfiyati\": 1,  \t\"ok\": 1,  \t\"faturaseri\": \"\",  \t\"irsaliyeseri\": \"\",  \t\"depolar\": [{  \t\t\"depono\": 1,  \t\t\"depokod\": \"MERKEZ\"  \t}  \t],  \t\"depono\": 1,  \t\"eksisatis\": 0,      \"kayitlimi\":1  } ";
             }
             else
             {
                 genelayar.demo = false;
-                senddata = await p.Yap("kullanici.ashx", jsongiris);
+                gelendata = await p.Yap("kullanici.ashx", jsongiris);
             }
                 
             if (!p.hata)
             {
-                k = JsonConvert.DeserializeObject<gkullanici>(senddata);
+                k = JsonConvert.DeserializeObject<gkullanici>(gelendata);
                 if (!p.hata && k.sonuc == "1")
                 {
                     genelayar.girildimi = true;

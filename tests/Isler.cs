@@ -82,7 +82,7 @@ namespace SelviVio.Testler
                 Assert.Contains("=== Giriş ===", u.K("sec ListViewMenu 2"));
                 Assert.Contains("=== SelviVio ===", u.K("yaz txtkullanici demo", "yaz txtsifre demo", "isaretle hatirla", "bas giristus"));
                 Assert.Contains("=== Cari Listesi ===", u.K("sec ListViewMenu 2"));
-                Assert.Contains("ListViewStoklar: 4 satır", u.K("yaz txtara x", "gir txtara"));
+                Assert.Contains("ListViewCariler: 4 satır", u.K("yaz txtara x", "gir txtara"));
                 klasor = u.klasor;
             }
             using (var u = new Uygulama(false, klasor))
@@ -197,11 +197,11 @@ namespace SelviVio.Testler
             {
                 u.Giris("ahmet", "1234");
                 var e = u.K("sec ListViewMenu 2", "yaz txtara e", "gir txtara");
-                Assert.Contains("ListViewStoklar: 2 satır", e);
+                Assert.Contains("ListViewCariler: 2 satır", e);
                 Assert.Contains("C001 | ANADOLU OTO YEDEK PARÇA", e);
                 Assert.Contains("C002 | EGE MOTOR TİCARET", e);
-                Assert.Contains("=== EGE MOTOR TİCARET ===", u.K("menu ListViewStoklar 1 Durum"));
-                e = u.K("geri", "geri", "sec ListViewMenu 3", "bas bascarikod", "yaz txtara ege", "gir txtara", "sec ListViewStoklar 0", "bas Seç");
+                Assert.Contains("=== EGE MOTOR TİCARET ===", u.K("menu ListViewCariler 1 Durum"));
+                e = u.K("geri", "geri", "sec ListViewMenu 3", "bas bascarikod", "yaz txtara ege", "gir txtara", "sec ListViewCariler 0", "bas Seç");
                 Assert.Contains("txtcarikod: \"C002\"", e);
                 Assert.Contains("txtcariadi: \"EGE MOTOR TİCARET\"", e);
             }
@@ -213,14 +213,14 @@ namespace SelviVio.Testler
             using (var u = new Uygulama())
             {
                 u.Giris("ahmet", "1234");
-                var e = u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Ekstre");
+                var e = u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewCariler 0 Ekstre");
                 Assert.Contains("CE-90 | Borç: " + N(1080) + " | Alacak: " + N(0) + " | Bakiye: " + N(1080) + " B", e);
                 Assert.Contains("T-5 | Borç: " + N(0) + " | Alacak: " + N(1000) + " | Bakiye: " + N(80) + " B", e);
                 e = u.K("menu listviewekstre 0 Detay");
                 Assert.Contains("Satış Faturası  EvrakNo: CE-90", e);
                 Assert.Contains("FREN BALATASI ÖN", e);
                 Assert.Contains("Genel Toplam: " + N(1080), e);
-                e = u.K("geri", "geri", "menu ListViewStoklar 0 Siparişler");
+                e = u.K("geri", "geri", "menu ListViewCariler 0 Siparişler");
                 Assert.Contains("SS-1001 | Açık |  | Tutar: " + N(3120), e);
                 e = u.K("menu listviewekstre 0 Detay");
                 Assert.Contains("listviewekstre: 2 satır", e);
@@ -235,18 +235,18 @@ namespace SelviVio.Testler
             using (var u = new Uygulama())
             {
                 u.Giris("ahmet", "1234");
-                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Ekstre");
+                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewCariler 0 Ekstre");
                 u.sunucu.Durdur();
                 var e = u.K("menu listviewekstre 0 Detay");
                 Assert.Contains(kopuk, e);
                 Assert.DoesNotContain("çalışıyor", e);
-                Assert.Contains(kopuk, u.K("evet", "geri", "geri", "menu ListViewStoklar 0 Siparişler"));
-                Assert.Contains(kopuk, u.K("evet", "geri", "menu ListViewStoklar 0 Ekstre"));
+                Assert.Contains(kopuk, u.K("evet", "geri", "geri", "menu ListViewCariler 0 Siparişler"));
+                Assert.Contains(kopuk, u.K("evet", "geri", "menu ListViewCariler 0 Ekstre"));
             }
             using (var u = new Uygulama())
             {
                 u.Giris("ahmet", "1234");
-                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Siparişler");
+                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewCariler 0 Siparişler");
                 u.sunucu.Durdur();
                 Assert.Contains(kopuk, u.K("menu listviewekstre 0 Detay"));
             }
@@ -261,12 +261,12 @@ namespace SelviVio.Testler
             using (var u = new Uygulama())
             {
                 u.Giris("ahmet", "1234");
-                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Ekstre");
+                u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewCariler 0 Ekstre");
                 u.SunucuBoz();
                 var e = u.K("menu listviewekstre 0 Detay");
                 Assert.Contains("! Hata: Unexpected character", e);
                 Assert.DoesNotContain("çalışıyor", e);
-                Assert.Contains("! Hata: Unexpected character", u.K("evet", "geri", "geri", "menu ListViewStoklar 0 Siparişler"));
+                Assert.Contains("! Hata: Unexpected character", u.K("evet", "geri", "geri", "menu ListViewCariler 0 Siparişler"));
             }
         }
 
@@ -283,7 +283,7 @@ namespace SelviVio.Testler
                 Assert.Contains("Kayıt Yapmak İstiyor musunuz", u.K("evet", "yaz adi YENİ MÜŞTERİ", "sec sehir İZMİR", "bas kaydettusu"));
                 Assert.Contains("Kayıt Yapıldı !", u.K("evet"));
                 e = u.K("evet", "yaz txtara yeni", "gir txtara");
-                Assert.Contains("ListViewStoklar: 1 satır", e);
+                Assert.Contains("ListViewCariler: 1 satır", e);
                 Assert.Contains("YENİ MÜŞTERİ | /İZMİR", e);
 
                 u.K("bas +", "yaz adi İKİNCİ MÜŞTERİ");
@@ -449,7 +449,7 @@ namespace SelviVio.Testler
                 Assert.Contains("=== SelviVio ===", u.K("evet"));
                 Assert.False(File.Exists(Path.Combine(u.klasor, "fatura.json")));
                 Assert.Equal(2, genelayar.cikisevraksira);
-                e = u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewStoklar 0 Ekstre");
+                e = u.K("sec ListViewMenu 2", "yaz txtara C001", "gir txtara", "menu ListViewCariler 0 Ekstre");
                 Assert.Contains("Satış Faturası | CE-1 | Borç: " + N(1080), e);
                 Assert.Contains("Bakiye: " + N(1160) + " B", e);
             }
@@ -488,7 +488,7 @@ namespace SelviVio.Testler
                 Assert.Contains("Kayıt Yapıldı !", u.K("evet"));
                 Assert.Contains("=== SelviVio ===", u.K("evet"));
                 Assert.Equal(2, genelayar.tahsilatsira);
-                e = u.K("sec ListViewMenu 2", "yaz txtara C002", "gir txtara", "menu ListViewStoklar 0 Ekstre");
+                e = u.K("sec ListViewMenu 2", "yaz txtara C002", "gir txtara", "menu ListViewCariler 0 Ekstre");
                 Assert.Contains("03.12.2026 | Tahsilat (Nakit) | T-1 | Borç: " + N(0) + " | Alacak: " + N(100), e);
             }
         }

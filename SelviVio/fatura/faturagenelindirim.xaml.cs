@@ -35,22 +35,22 @@ namespace SelviVio.fatura
 
         double IndirimGetir(int no)
         {
-            double dd = 0;
+            double toplam = 0;
 
             for (int k = 0; k < fatura.satirlar.Count; k++)
             {
-                if (no == 1) dd += fatura.satirlar[k].indirim1tutar;
-                if (no == 2) dd += fatura.satirlar[k].indirim2tutar;
-                if (no == 3) dd += fatura.satirlar[k].indirim3tutar;
-                if (no == 4) dd += fatura.satirlar[k].indirim4tutar;
+                if (no == 1) toplam += fatura.satirlar[k].indirim1tutar;
+                if (no == 2) toplam += fatura.satirlar[k].indirim2tutar;
+                if (no == 3) toplam += fatura.satirlar[k].indirim3tutar;
+                if (no == 4) toplam += fatura.satirlar[k].indirim4tutar;
 
-                if (no == 5) dd += fatura.satirlar[k].indirim5tutar;
-                if (no == 6) dd += fatura.satirlar[k].indirim6tutar;
-                if (no == 7) dd += fatura.satirlar[k].indirim7tutar;
-                if (no == 8) dd += fatura.satirlar[k].indirim8tutar;
+                if (no == 5) toplam += fatura.satirlar[k].indirim5tutar;
+                if (no == 6) toplam += fatura.satirlar[k].indirim6tutar;
+                if (no == 7) toplam += fatura.satirlar[k].indirim7tutar;
+                if (no == 8) toplam += fatura.satirlar[k].indirim8tutar;
 
             }
-            return dd;
+            return toplam;
         }
 
         void IndirimUygulaDip()

@@ -163,8 +163,8 @@ namespace SelviVio.fatura
         async Task KurGetir()
         {
             IsBusy = true;
-            var carib = new istekmodel.kur(ptarih.Date);
-            var sonuc = await p.Yap("kur.ashx", carib.toJson());
+            var istek = new istekmodel.kur(ptarih.Date);
+            var sonuc = await p.Yap("kur.ashx", istek.toJson());
             if (!p.hata)
             {
                 kurlar = JsonConvert.DeserializeObject<model.kur>(sonuc);
@@ -210,10 +210,10 @@ namespace SelviVio.fatura
         {
             if (sender != null)
             {
-                string plakano = sender.ToString();
-                if (plakano.Trim() != "")
+                string carikod = sender.ToString();
+                if (carikod.Trim() != "")
                 {
-                    txtcarikod.Text = plakano;
+                    txtcarikod.Text = carikod;
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         txtcarikod_Completed(null, null);
@@ -223,7 +223,7 @@ namespace SelviVio.fatura
                 }
             }
         }
-        void sr()
+        void YetkiYokGoster()
         {
            
             DisplayAlert("Uyarı", "Bu bölüme girme yetkiniz yok", "Tamam");
@@ -313,7 +313,7 @@ namespace SelviVio.fatura
             }
             else
             {
-                Device.BeginInvokeOnMainThread(sr); // uyarı ver izin yok
+                Device.BeginInvokeOnMainThread(YetkiYokGoster); // uyarı ver izin yok
 
             }
             yetki = null;

@@ -97,12 +97,12 @@ namespace SelviVio.fatura
             }
             else
             {
-                bool _bool = false;
+                bool kaydedildi = false;
                 faturaharaket _faturaharaket = new faturaharaket();
                 _faturaharaket.fatura = fat;
-                string sonuc = _faturaharaket.toJson();
+                string istek = _faturaharaket.toJson();
                 DependencyService.Get<IBilgi>().KaydetFatura(fat.toJson());
-                string result = await p.Yap("faturakaydet.ashx", sonuc);
+                string result = await p.Yap("faturakaydet.ashx", istek);
                 if (!p.hata)
                 {
                     string _result = result;
@@ -111,7 +111,7 @@ namespace SelviVio.fatura
                         DependencyService.Get<IBilgi>().FaturaSil();  
                         new ayar().EvrakArtir(fat.Baslik.turadi);
                         await DisplayAlert("Bilgi", "Kayıt Yapıldı", "Kapat");
-                        _bool = true;
+                        kaydedildi = true;
                     }
                     else
                     {
@@ -122,7 +122,7 @@ namespace SelviVio.fatura
                 {
                     await DisplayAlert("Hata", "Hata Oluştu !", "Kapat");
                 }
-                return _bool;
+                return kaydedildi;
             }
         }
     }

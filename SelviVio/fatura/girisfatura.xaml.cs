@@ -159,13 +159,13 @@ namespace SelviVio.fatura
             if (txtbarkod.Text.Trim() != "")
             {
                 double miktar = 1;
-                string txtx = txtbarkod.Text.Trim();
+                string aranan = txtbarkod.Text.Trim();
                 if (txtbarkod.Text.Trim().IndexOf('*') > 0)
                 {
                     try
                     {
-                        miktar = double.Parse(txtx.Split('*')[0]);
-                        txtx = txtx.Split('*')[1];
+                        miktar = double.Parse(aranan.Split('*')[0]);
+                        aranan = aranan.Split('*')[1];
                     }
                     catch
                     {
@@ -176,7 +176,7 @@ namespace SelviVio.fatura
 
                 gelenstok = null;
                 IsBusy = true;
-                var barkodbul = new istekmodel.barkodbul(txtx);
+                var barkodbul = new istekmodel.barkodbul(aranan);
                 barkodbul.carino = (int)this.fatura.Baslik.cari.CARINO;
                 txtbarkod.Text = "";
                 string sonuc = await p.Yap("barkodbul.ashx", barkodbul.toJson());
@@ -397,11 +397,11 @@ namespace SelviVio.fatura
                 await SatirSil(item.sira, item);
             }
         }
-        async Task SatirSil(string _i, model.harekettablo _al)
+        async Task SatirSil(string _sira, model.harekettablo _al)
         {
 
 
-            string demo = _i;
+            string demo = _sira;
             int seciliindex = 0;
             hareket.stokhar silinecek = null;
             for (int i = 0; i < fatura.satirlar.Count; i++)

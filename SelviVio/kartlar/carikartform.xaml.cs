@@ -107,9 +107,9 @@ namespace SelviVio.kartlar
                 {
                     string[] sonucdizi = sonuc.Split(';');
                     anagruplar.Items.Clear();
-                    foreach (string il in sonucdizi)
+                    foreach (string grup in sonucdizi)
                     {
-                        anagruplar.Items.Add(il);
+                        anagruplar.Items.Add(grup);
                     }
                     if (anagruplar.Items.Count > 0)
                     {
@@ -131,9 +131,9 @@ namespace SelviVio.kartlar
                 {
                     string[] sonucdizi = sonuc.Split(';');
                     ozelgrup.Items.Clear();
-                    foreach (string il in sonucdizi)
+                    foreach (string grup in sonucdizi)
                     {
-                        ozelgrup.Items.Add(il);
+                        ozelgrup.Items.Add(grup);
                     }
                     if (ozelgrup.Items.Count > 0)
                     {

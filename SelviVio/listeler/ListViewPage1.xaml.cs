@@ -27,7 +27,7 @@ namespace SelviVio.listeler
         
             Task.Run(async () =>
             {
-                await CariBul();
+                await EkstreGetir();
             });
         }
         private void CalisanGoster(bool goster)
@@ -39,7 +39,7 @@ namespace SelviVio.listeler
             });
 
         }
-        async Task CariBul()
+        async Task EkstreGetir()
         {
   
             try
@@ -48,12 +48,12 @@ namespace SelviVio.listeler
                 IsBusy = true;
        
                 int?  x = c.CARINO;
-                string M = (new istekmodel.ekstre(x.Value)).toJson();
+                string istek = (new istekmodel.ekstre(x.Value)).toJson();
               
 
 
 
-                string gelendata = await p.Yap("ekstre.ashx", M);
+                string gelendata = await p.Yap("ekstre.ashx", istek);
                 if (!p.hata)
                 {
                     liste = JsonConvert.DeserializeObject<ObservableCollection<model.ekstre>>(gelendata);

@@ -20,7 +20,7 @@ namespace SelviVio.listeler
             Xamarin.Forms.NavigationPage.SetBackButtonTitle(this, "Geri");
             this.Title = c.ADI;
 
-            Util.ArkadaYukle(this, CariBul, CalisanGoster);
+            Util.ArkadaYukle(this, SiparisleriGetir, CalisanGoster);
         }
         void CalisanGoster(bool goster)
         {
@@ -29,16 +29,16 @@ namespace SelviVio.listeler
                 gosteractive.IsRunning = goster;
             });
         }
-        async Task CariBul()
+        async Task SiparisleriGetir()
         {
             CalisanGoster(true);
             IsBusy = true;
-            string parametreler, temp;
+            string parametreler, sonuc;
             parametreler = new istekmodel.ekstre((int)c.CARINO).toJson();
-            temp = await p.Yap("siparislistesi.ashx", parametreler);
+            sonuc = await p.Yap("siparislistesi.ashx", parametreler);
             if (!p.hata)
             {
-                liste = Newtonsoft.Json.JsonConvert.DeserializeObject<ObservableCollection<model.siparislistesi>>(temp);
+                liste = Newtonsoft.Json.JsonConvert.DeserializeObject<ObservableCollection<model.siparislistesi>>(sonuc);
 
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(() => { listviewekstre.ItemsSource = liste; });
             }

@@ -32,7 +32,7 @@ namespace SelviVio.stokekle
             lblbarkod.Text = "Barkod: " + stok.BARKOD;
             lblkalan.Text = "Kalan: " + stok.depokalan;
             ListFiyatlar.ItemsSource = stok.fiyatlar;
-            label3.Text = SelviVio.model.gecis.islemdoviz;
+            lbldoviz.Text = SelviVio.model.gecis.islemdoviz;
             
             if (SelviVio.model.gecis.islemturu == "Depo Transfer Fişi")
             {

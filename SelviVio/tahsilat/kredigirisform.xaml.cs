@@ -36,9 +36,9 @@ namespace SelviVio.tahsilat
             if (p.hata == false)
             {
                 banks = JsonConvert.DeserializeObject<List<banka>>(eksonuc);
-                foreach (banka iri in banks)
+                foreach (banka b in banks)
                 {
-                    combankaadi.Items.Add(iri.BANKAADI);
+                    combankaadi.Items.Add(b.BANKAADI);
                 }
                 if (combankaadi.Items.Count > 0)
                 {
@@ -68,15 +68,15 @@ namespace SelviVio.tahsilat
             {
                 return;
             }
-            banka seciliban = banks[combankaadi.SelectedIndex];
-            tah.KrediBilgisi.bankaadi = seciliban.BANKAADI;
-            tah.KrediBilgisi.bankakodu = seciliban.BANKAKOD;
-            tah.KrediBilgisi.bankano = seciliban.BANKANO;
-            tah.KrediBilgisi.hesapno = seciliban.HESAPNO;
-            tah.KrediBilgisi.kredikesintisi =seciliban.KESINTI;
-            tah.KrediBilgisi.kredivade = seciliban.VADE;
-            tah.KrediBilgisi.sube = seciliban.SUBE;
-            tah.KrediBilgisi.subeno = seciliban.SUBENO;
+            banka secilibanka = banks[combankaadi.SelectedIndex];
+            tah.KrediBilgisi.bankaadi = secilibanka.BANKAADI;
+            tah.KrediBilgisi.bankakodu = secilibanka.BANKAKOD;
+            tah.KrediBilgisi.bankano = secilibanka.BANKANO;
+            tah.KrediBilgisi.hesapno = secilibanka.HESAPNO;
+            tah.KrediBilgisi.kredikesintisi =secilibanka.KESINTI;
+            tah.KrediBilgisi.kredivade = secilibanka.VADE;
+            tah.KrediBilgisi.sube = secilibanka.SUBE;
+            tah.KrediBilgisi.subeno = secilibanka.SUBENO;
             tah.KrediBilgisi.tamam = true;
             await Navigation.PopAsync();
 
