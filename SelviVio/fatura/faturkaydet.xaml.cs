@@ -35,10 +35,9 @@ namespace SelviVio.fatura
                 IsBusy = false;
                 if (!p.hata)
                 {
-                    string _data = result;
-                    if (_data.Length > 5)
+                    if (result.Length > 5)
                     {
-                        string[] list = _data.Split(';');
+                        string[] list = result.Split(';');
                         comsaticilar.Items.Clear();
                         foreach (string s in list)
                         {
@@ -105,8 +104,7 @@ namespace SelviVio.fatura
                 string result = await p.Yap("faturakaydet.ashx", istek);
                 if (!p.hata)
                 {
-                    string _result = result;
-                    if (_result == "1")
+                    if (result == "1")
                     {
                         DependencyService.Get<IBilgi>().FaturaSil();  
                         new ayar().EvrakArtir(fat.Baslik.turadi);
@@ -115,7 +113,7 @@ namespace SelviVio.fatura
                     }
                     else
                     {
-                        await DisplayAlert("Hata", "Hata Oluştu !\nHata:" + _result, "Kapat");
+                        await DisplayAlert("Hata", "Hata Oluştu !\nHata:" + result, "Kapat");
                     }
                 }
                 else

@@ -356,9 +356,8 @@ namespace SelviVio.fatura
             {
                 MenuItem gelenmenu = sender as MenuItem;
                 var x = gelenmenu.BindingContext as model.harekettablo;
-                var dataitem = x;
-                dataitem.satiraciklama = await DisplayPromptAsync("Açıklama", "Satır Açıklama Giriniz", "Tamam", "Vazgeç", null, 50, Keyboard.Plain, dataitem.satiraciklama) ?? dataitem.satiraciklama;
-                fatura.satirlar.Find(s => s.sirano.ToString() == x.sira).satiraciklama = dataitem.satiraciklama;
+                x.satiraciklama = await DisplayPromptAsync("Açıklama", "Satır Açıklama Giriniz", "Tamam", "Vazgeç", null, 50, Keyboard.Plain, x.satiraciklama) ?? x.satiraciklama;
+                fatura.satirlar.Find(s => s.sirano.ToString() == x.sira).satiraciklama = x.satiraciklama;
                 x = null;
             }
         }
@@ -393,20 +392,18 @@ namespace SelviVio.fatura
             {
                 MenuItem gelenmenu = sender as MenuItem;
                 var x = gelenmenu.BindingContext as model.harekettablo;
-                model.harekettablo item = x;
-                await SatirSil(item.sira, item);
+                await SatirSil(x.sira, x);
             }
         }
         async Task SatirSil(string _sira, model.harekettablo _al)
         {
 
 
-            string demo = _sira;
             int seciliindex = 0;
             hareket.stokhar silinecek = null;
             for (int i = 0; i < fatura.satirlar.Count; i++)
             {
-                if (demo == fatura.satirlar[i].sirano.ToString())
+                if (_sira == fatura.satirlar[i].sirano.ToString())
                 {
                     silinecek = fatura.satirlar[i];
                     seciliindex = i;

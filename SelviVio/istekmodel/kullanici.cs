@@ -10,7 +10,7 @@ namespace SelviVio.istekmodel
         }
         public int depono { get; set; } = 1;
         public string serialkey { get; set; } = SelviVio.genelayar.serialkey;
-        public kullanici() : base()
+        public kullanici()
         {
             adi = "";
             sifre = "";

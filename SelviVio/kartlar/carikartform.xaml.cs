@@ -32,11 +32,10 @@ namespace SelviVio.kartlar
             adi.Text = "";
             adres1.Text = "";
             yetkili.Text = "";
-            string serverdonus = await p.Yap("saticilar.ashx", "{'al':1}");
+            string sonuc = await p.Yap("saticilar.ashx", "{'al':1}");
 
             if (!p.hata)
             {
-                string sonuc = serverdonus;
                 if (sonuc.Length > 5)
                 {
                     string[] sonucdizi = sonuc.Split(';');
@@ -56,12 +55,11 @@ namespace SelviVio.kartlar
 
         async System.Threading.Tasks.Task KullaniciSaticiAdiGetir()
         {
-            string serverdonus = await p.Yap("kullinicisaticiadi.ashx", genelayar.kullaniciadi);
+            string sonuc = await p.Yap("kullinicisaticiadi.ashx", genelayar.kullaniciadi);
 
             if (!p.hata)
             {
 
-                string sonuc = serverdonus;
                 if (!string.IsNullOrWhiteSpace(sonuc.Trim()))
                 {
                     if (satici.Items.Count > 0)
@@ -74,10 +72,9 @@ namespace SelviVio.kartlar
         }
         async System.Threading.Tasks.Task SehirGetir()
         {
-            string serverdonus = await p.Yap("sehirler.ashx", "{'al':1}");
+            string sonuc = await p.Yap("sehirler.ashx", "{'al':1}");
             if (!p.hata)
             {
-                string sonuc = serverdonus;
                 if (sonuc.Length > 5)
                 {
                     string[] sonucdizi = sonuc.Split(';');
@@ -99,10 +96,9 @@ namespace SelviVio.kartlar
 
         async System.Threading.Tasks.Task AnagrupGetir()
         {
-            string serverdonus = await p.Yap("carianagruplar.ashx", "{'al':1}");
+            string sonuc = await p.Yap("carianagruplar.ashx", "{'al':1}");
             if (!p.hata)
             {
-                string sonuc = serverdonus;
                 if (sonuc.Length > 5)
                 {
                     string[] sonucdizi = sonuc.Split(';');
@@ -122,11 +118,10 @@ namespace SelviVio.kartlar
 
         async System.Threading.Tasks.Task OzelGrupGetir()
         {
-            string serverdonus = await p.Yap("cariozelgruplar.ashx", "{'al':1}");
+            string sonuc = await p.Yap("cariozelgruplar.ashx", "{'al':1}");
 
             if (!p.hata)
             {
-                string sonuc = serverdonus;
                 if (sonuc.Length > 5)
                 {
                     string[] sonucdizi = sonuc.Split(';');

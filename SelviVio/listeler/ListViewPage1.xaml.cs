@@ -47,8 +47,7 @@ namespace SelviVio.listeler
                 CalisanGoster(true);
                 IsBusy = true;
        
-                int?  x = c.CARINO;
-                string istek = (new istekmodel.ekstre(x.Value)).toJson();
+                string istek = new istekmodel.ekstre(c.CARINO.Value).toJson();
               
 
 

@@ -45,9 +45,8 @@ namespace SelviVio.listeler
             string sonuc;
 
             
-            istekmodel.stokekstre t = new istekmodel.stokekstre( (int) s.BARKODNO);
-            string webmethodjson = t.toJson();        
-            sonuc = await p.Yap("stokdigerbilgiler.ashx", webmethodjson.ToString());    
+            string istek = new istekmodel.stokekstre( (int) s.BARKODNO).toJson();
+            sonuc = await p.Yap("stokdigerbilgiler.ashx", istek);    
 
             if (p.hata == false)
             {

@@ -103,9 +103,8 @@ namespace SelviVio.stokekle
             await Navigation.PopAsync();
         }
 
-        void FiyatHesapla(model.stokfiyat _f)
+        void FiyatHesapla(model.stokfiyat f)
         {
-            model.stokfiyat f = _f;
             double fiyat = 0, dfiyat = 0, efiyat = 0;
             if (chkkdv.IsToggled == false)
             {

@@ -101,7 +101,7 @@ namespace SelviVio.tahsilat
         {
             if (await Kontrol())
             {
-                tah.CekBilgisi.bankaadi = (combankaadi.SelectedItem).ToString();
+                tah.CekBilgisi.bankaadi = combankaadi.SelectedItem.ToString();
                 tah.CekBilgisi.cekno = txtcekno.Text.Trim();
                 tah.CekBilgisi.hesapno = txthesapno.Text.Trim();
                 tah.CekBilgisi.kesideyeri = txtkeside.Text.Trim();
