@@ -34,7 +34,7 @@ namespace SelviVio
 
 		static genelayar()
 		{
-			new HttpClient { MaxResponseContentBufferSize = 2000000000 }.DefaultRequestHeaders.Add("Accept", "aplication/json");
+			new HttpClient { MaxResponseContentBufferSize = 2000000000 }.DefaultRequestHeaders.Add("Accept", "application/json");
 		}
 
 		public static long gorulen
