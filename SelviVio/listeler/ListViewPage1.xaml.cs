@@ -25,10 +25,7 @@ namespace SelviVio.listeler
 
             Title = c.ADI;
         
-            Task.Run(async () =>
-            {
-                await EkstreGetir();
-            });
+            Util.ArkadaYukle(this, EkstreGetir, CalisanGoster);
         }
         private void CalisanGoster(bool goster)
         {
@@ -66,10 +63,6 @@ namespace SelviVio.listeler
 
                 }
                 else { Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", p.hatamesaj, "Tamam")); }
-            }
-            catch (Exception newex)
-            {
-                Device.BeginInvokeOnMainThread(() => DisplayAlert("Hata", newex.Message, "Tamam"));
             }
             finally
             {
